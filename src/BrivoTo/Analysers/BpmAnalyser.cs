@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BrivoTo.BaseLibrary;
+
+namespace BrivoTo.Analysers
+{
+    public class BpmAnalyser:RealTimeAnalyserBase
+    {
+        IntegerRealtimeProperty AverageBPM;
+        IntegerRealtimeProperty CurrentBPM;
+        IntegerRealtimeProperty TotalBeats;
+        int rawDataBufferSize;
+        PagedArray<byte> Raw;
+        int i = 0;
+        public short BeatTopLimit { get; set; }
+        public short BeatBottomLimit { get; set; }
+
+        /// <summary>
+        /// Beats as Raw Indexes of sample (2 bytes)!
+        /// </summary>
+        public List<int> beatStarts = new List<int>();
+        /// <summary>
+        /// Tells, if Beats allready are begin analysed
+        /// </summary>
+        bool analysing = false;
+        /// <summary>
+        /// Sample index of the beat currently above the limit, or -1 while waiting for the next
+        /// rising crossing.
+        /// </summary>
+        int currentBeatStart = -1;
+        int max = 0;
+
+        /// <param name="rawDataBufferSize">Number of bytes stored in Memory for analyse</param>
+        public BpmAnalyser(int sampleRate, int bitsPerSample, int rawDataBufferSize)
+            :base(sampleRate, bitsPerSample)
+        {
+            this.rawDataBufferSize = rawDataBufferSize;
+            Status = "waiting for signal";
+
+            Raw = new PagedArray<byte>(rawDataBufferSize);
+            AverageBPM = new IntegerRealtimeProperty("Average BPM");
+            CurrentBPM = new IntegerRealtimeProperty("Current BPM");
+            TotalBeats = new IntegerRealtimeProperty("TotalBeats");
+
+            // A beat starts when the level rises above BeatTopLimit and ends when it falls below
+            // the lower BeatBottomLimit, giving hysteresis against jitter.
+            BeatTopLimit = 26213;
+            BeatBottomLimit = (short)(BeatTopLimit * 0.9);
+
+        }
+
+        public override void Start()
+        {
+            // Start resets the read position, beat list and buffer so a new run does not mix with
+            // the previous one.
+            i = 0;
+            currentBeatStart = -1;
+            analysing = false;
+            beatStarts = new List<int>();
+            Raw = new PagedArray<byte>(rawDataBufferSize);
+            base.Start();
+        }
+
+        protected override void recieveData(byte[] pcmData)
+        {
+            Raw.AddPage(pcmData);
+            // The analysing flag keeps a new buffer from starting a second scan while one is still
+            // running.
+            if (!analysing)
+                findBeats();
+        }
+
+        private void findBeats()
+        {
+            analysing = true;
+            int numSing = 2;
+            if (Raw.Count <= numSing)
+                return;
+            int prev;
+			int cur = Helper.GetSampleAtPosition(Raw, i);
+			// Steps one 16-bit sample (2 bytes) at a time; i persists between calls so each scan
+			// continues where the last stopped.
+			for (; i < Raw.Count - numSing; i += numSing)
+            {
+                prev = cur;
+				// Uses magnitude so negative peaks count as beats too.
+				cur = Math.Abs((int)Helper.GetSampleAtPosition(Raw, i + numSing));
+				if (cur > max)
+				{
+					max = cur;
+				}
+                
+                if (cur > BeatTopLimit && prev < BeatTopLimit && currentBeatStart < 0)
+                {
+					// Stored as a sample index, not a byte index, so dividing by SampleRate yields
+					// seconds.
+					currentBeatStart = i / numSing;
+					beatStarts.Add(currentBeatStart);
+                    analyzeBeats();
+                }
+                else if (cur < BeatBottomLimit && prev > BeatBottomLimit && currentBeatStart > 0)
+                {
+                    currentBeatStart = -1;
+                }
+            }
+            analysing = false;
+        }
+
+        private void analyzeBeats()
+        {
+            TotalBeats.Value = beatStarts.Count;
+            if (beatStarts.Count > 1)
+            {
+                // Example: beats 22050 samples apart at 44100 Hz give 0.5 s, so 120 BPM.
+                double pulse = (double)Math.Abs(beatStarts[beatStarts.Count - 1] - beatStarts[beatStarts.Count - 2]) / (double)SampleRate;
+                double bpm = 1 / pulse;
+                CurrentBPM.Value = (int)Math.Round((double)(bpm * 60.0));
+                // Average rate over the span from the first to the last beat, scaled by the number
+                // of beats.
+                pulse = (double)Math.Abs(beatStarts[beatStarts.Count - 1] - beatStarts[0]) / (double)SampleRate;
+                bpm = 1 / pulse * beatStarts.Count;
+                AverageBPM.Value = (int)Math.Round(bpm * 60.0);
+            }
+        }
+
+        public override List<RealtimePropertyBase> GetProperties()
+        {
+            List<RealtimePropertyBase> properties = new List<RealtimePropertyBase>();
+            properties.Add(AverageBPM);
+            properties.Add(CurrentBPM);
+            properties.Add(TotalBeats);
+            return properties;
+        }
+    }
+}

@@ -99,7 +99,7 @@ namespace BrivoTo.Analysers
 					beatStarts.Add(currentBeatStart);
                     analyzeBeats();
                 }
-                else if (cur < BeatBottomLimit && prev > BeatBottomLimit && currentBeatStart > 0)
+                else if (cur < BeatBottomLimit && prev > BeatBottomLimit && currentBeatStart >= 0)
                 {
                     currentBeatStart = -1;
                 }
@@ -116,10 +116,10 @@ namespace BrivoTo.Analysers
                 double pulse = (double)Math.Abs(beatStarts[beatStarts.Count - 1] - beatStarts[beatStarts.Count - 2]) / (double)SampleRate;
                 double bpm = 1 / pulse;
                 CurrentBPM.Value = (int)Math.Round((double)(bpm * 60.0));
-                // Average rate over the span from the first to the last beat, scaled by the number
-                // of beats.
+                // Average rate over the span from the first to the last beat, which holds one beat
+                // interval fewer than there are beats.
                 pulse = (double)Math.Abs(beatStarts[beatStarts.Count - 1] - beatStarts[0]) / (double)SampleRate;
-                bpm = 1 / pulse * beatStarts.Count;
+                bpm = 1 / pulse * (beatStarts.Count - 1);
                 AverageBPM.Value = (int)Math.Round(bpm * 60.0);
             }
         }

@@ -14,8 +14,7 @@ public static class Extensions
         int index = 0;
         foreach (var current in enumerable)
         {
-            // Uses Equals on each element, so a null element throws.
-            if (current.Equals(item))
+            if (object.Equals(current, item))
                 return index;
             index++;
         }

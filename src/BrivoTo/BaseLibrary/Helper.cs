@@ -50,13 +50,10 @@ namespace BrivoTo.BaseLibrary
 			return (short)(rawData[position+1] << 8 | rawData[position]);
 		}
 
-		/// <summary>
-		/// An odd-length array makes the last step read past the end and throw.
-		/// </summary>
 		public static short[] GetSamples(byte[] rawData)
 		{
 			var samples = new short[GetSamplesCount(rawData)];
-			for (int i = 0; i < rawData.Length; i += BYTES_PER_SAMPLE)
+			for (int i = 0; i + 1 < rawData.Length; i += BYTES_PER_SAMPLE)
 			{
 				samples[i / BYTES_PER_SAMPLE] = (short)(rawData[i + 1] << 8 | rawData[i]);
 			}

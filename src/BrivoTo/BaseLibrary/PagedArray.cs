@@ -127,9 +127,9 @@ namespace BrivoTo.BaseLibrary
             // Reset
             public void Reset()
             {
-                // Only the page list is reset; currentPageEnumerator keeps its old page until it
-                // runs out.
+                // Resets the page list and drops the current page, so MoveNext starts at the first.
                 sourceEnumerator.Reset();
+                currentPageEnumerator = null;
             }
         }
     }

@@ -46,6 +46,7 @@ namespace BrivoTo.BaseLibrary
 				if ((i + rest) % samplesPerPixel == 0)
 					x++;
 			}
+			rest = (rest + length) % samplesPerPixel;
 
 		}
     }

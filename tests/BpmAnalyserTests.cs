@@ -66,4 +66,17 @@ public class BpmAnalyserTests
         Assert.Equal("12", values["TotalBeats"]);
         Assert.Equal("120", values["Average BPM"]);
     }
+
+    [Fact]
+    public void LongRunKeepsMemoryBounded()
+    {
+        var analyser = new BpmAnalyser(SampleRate, 16, PageSize);
+        analyser.Start();
+        long before = GC.GetTotalMemory(true);
+        for (int page = 0; page < 4000; page++)
+            analyser.SendData(new byte[PageSize]);
+
+        Assert.True(GC.GetTotalMemory(true) - before < 4000000);
+        GC.KeepAlive(analyser);
+    }
 }

@@ -30,6 +30,10 @@ namespace BrivoTo.Analysers
         /// </summary>
         int currentBeatStart = -1;
         int max = 0;
+        /// <summary>
+        /// Bytes of the pages already dropped from Raw, so beat indexes count from the start.
+        /// </summary>
+        int droppedBytes = 0;
 
         /// <param name="rawDataBufferSize">Number of bytes stored in Memory for analyse</param>
         public BpmAnalyser(int sampleRate, int bitsPerSample, int rawDataBufferSize)
@@ -55,6 +59,7 @@ namespace BrivoTo.Analysers
             // Start resets the read position, beat list and buffer so a new run does not mix with
             // the previous one.
             i = 0;
+            droppedBytes = 0;
             currentBeatStart = -1;
             analysing = false;
             beatStarts = new List<int>();
@@ -78,7 +83,7 @@ namespace BrivoTo.Analysers
             if (Raw.Count <= numSing)
                 return;
             int prev;
-			int cur = Helper.GetSampleAtPosition(Raw, i);
+			int cur = Math.Abs((int)Helper.GetSampleAtPosition(Raw, i));
 			// Steps one 16-bit sample (2 bytes) at a time; i persists between calls so each scan
 			// continues where the last stopped.
 			for (; i < Raw.Count - numSing; i += numSing)
@@ -95,7 +100,7 @@ namespace BrivoTo.Analysers
                 {
 					// Stored as a sample index, not a byte index, so dividing by SampleRate yields
 					// seconds.
-					currentBeatStart = i / numSing;
+					currentBeatStart = (droppedBytes + i) / numSing;
 					beatStarts.Add(currentBeatStart);
                     analyzeBeats();
                 }
@@ -103,6 +108,18 @@ namespace BrivoTo.Analysers
                 {
                     currentBeatStart = -1;
                 }
+            }
+            // Only the page holding i is read again, so earlier pages are dropped to keep memory
+            // bounded on a long run.
+            int firstKept = i / Raw.PageSize;
+            if (firstKept > 0)
+            {
+                var pages = Raw.GetPages();
+                Raw = new PagedArray<byte>(rawDataBufferSize);
+                for (int page = firstKept; page < pages.Length; page++)
+                    Raw.AddPage(pages[page]);
+                i -= firstKept * rawDataBufferSize;
+                droppedBytes += firstKept * rawDataBufferSize;
             }
             analysing = false;
         }

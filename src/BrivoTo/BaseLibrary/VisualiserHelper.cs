@@ -43,7 +43,7 @@ namespace BrivoTo.BaseLibrary
 				var val = Helper.GetSampleAtPosition(data, i * 2);
 				int resultY = (int)(val * zoom) + halfHeight;
 				Bitmap.Pixels[resultY * width + x] = color;
-				if ((i + rest) % samplesPerPixel == 0)
+				if ((i + rest + 1) % samplesPerPixel == 0)
 					x++;
 			}
 			rest = (rest + length) % samplesPerPixel;

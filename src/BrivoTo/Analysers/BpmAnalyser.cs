@@ -79,18 +79,17 @@ namespace BrivoTo.Analysers
         private void findBeats()
         {
             analysing = true;
-            int numSing = 2;
-            if (Raw.Count <= numSing)
+            if (Raw.Count <= Helper.BYTES_PER_SAMPLE)
                 return;
             int prev;
 			int cur = Math.Abs((int)Helper.GetSampleAtPosition(Raw, i));
 			// Steps one 16-bit sample (2 bytes) at a time; i persists between calls so each scan
 			// continues where the last stopped.
-			for (; i < Raw.Count - numSing; i += numSing)
+			for (; i < Raw.Count - Helper.BYTES_PER_SAMPLE; i += Helper.BYTES_PER_SAMPLE)
             {
                 prev = cur;
 				// Uses magnitude so negative peaks count as beats too.
-				cur = Math.Abs((int)Helper.GetSampleAtPosition(Raw, i + numSing));
+				cur = Math.Abs((int)Helper.GetSampleAtPosition(Raw, i + Helper.BYTES_PER_SAMPLE));
 				if (cur > max)
 				{
 					max = cur;
@@ -100,7 +99,7 @@ namespace BrivoTo.Analysers
                 {
 					// Stored as a sample index, not a byte index, so dividing by SampleRate yields
 					// seconds.
-					currentBeatStart = (droppedBytes + i) / numSing;
+					currentBeatStart = (droppedBytes + i) / Helper.BYTES_PER_SAMPLE;
 					beatStarts.Add(currentBeatStart);
                     analyzeBeats();
                 }
@@ -130,12 +129,12 @@ namespace BrivoTo.Analysers
             if (beatStarts.Count > 1)
             {
                 // Example: beats 22050 samples apart at 44100 Hz give 0.5 s, so 120 BPM.
-                double pulse = (double)Math.Abs(beatStarts[beatStarts.Count - 1] - beatStarts[beatStarts.Count - 2]) / (double)SampleRate;
+                double pulse = (double)Math.Abs(beatStarts[beatStarts.Count - 1] - beatStarts[beatStarts.Count - 2]) / SampleRate;
                 double bpm = 1 / pulse;
-                CurrentBPM.Value = (int)Math.Round((double)(bpm * 60.0));
+                CurrentBPM.Value = (int)Math.Round(bpm * 60.0);
                 // Average rate over the span from the first to the last beat, which holds one beat
                 // interval fewer than there are beats.
-                pulse = (double)Math.Abs(beatStarts[beatStarts.Count - 1] - beatStarts[0]) / (double)SampleRate;
+                pulse = (double)Math.Abs(beatStarts[beatStarts.Count - 1] - beatStarts[0]) / SampleRate;
                 bpm = 1 / pulse * (beatStarts.Count - 1);
                 AverageBPM.Value = (int)Math.Round(bpm * 60.0);
             }

@@ -29,7 +29,7 @@ namespace BrivoTo.BaseLibrary
 		{
             halfHeight = height / 2;
 			this.width = width;
-			samplesPerPixel = (int)System.Math.Ceiling((double)(totalbytes / 2) / (double)width);
+			samplesPerPixel = (int)System.Math.Ceiling((double)(totalbytes / Helper.BYTES_PER_SAMPLE) / width);
 			// Scales the full 16-bit range onto the bitmap height around the vertical centre.
 			zoom = height / 65535d;
 			x = 0;
@@ -37,10 +37,10 @@ namespace BrivoTo.BaseLibrary
 
 		public void Write(byte[] data)
 		{
-			int length = data.Length / 2;
+			int length = data.Length / Helper.BYTES_PER_SAMPLE;
 			for (int i = 0; i < length; i++)
 			{
-				var val = Helper.GetSampleAtPosition(data, i * 2);
+				var val = Helper.GetSampleAtPosition(data, i * Helper.BYTES_PER_SAMPLE);
 				int resultY = (int)(val * zoom) + halfHeight;
 				Bitmap.Pixels[resultY * width + x] = color;
 				if ((i + rest + 1) % samplesPerPixel == 0)

@@ -42,7 +42,7 @@ namespace BrivoTo.BaseLibrary
 			wr.Write((UInt16)channels);
             
 			// SampleRate
-			wr.Write((Int32)sampleRate);
+			wr.Write(sampleRate);
 
 			// ByteRate
 			wr.Write((UInt32)(bitsPerSample * sampleRate * channels / 8));
@@ -72,7 +72,7 @@ namespace BrivoTo.BaseLibrary
 			BinaryWriter wr = new BinaryWriter(output);
 			byte[] buff = new byte[4096];
 			int bytesRead;
-			while ((bytesRead = rawData.Read(buff, 0, 4096)) > 0)
+			while ((bytesRead = rawData.Read(buff, 0, buff.Length)) > 0)
 			{
 				wr.Write(buff, 0, bytesRead);
 			}

@@ -110,7 +110,7 @@ namespace BrivoTo.Analysers
             }
             // Only the page holding i is read again, so earlier pages are dropped to keep memory
             // bounded on a long run.
-            int firstKept = i / Raw.PageSize;
+            int firstKept = i / rawDataBufferSize;
             if (firstKept > 0)
             {
                 var pages = Raw.GetPages();
